@@ -98,5 +98,5 @@ namespace CreateSubscribersAndSubscriptions
             #endregion
         }
 
-   }
+    }
 }
